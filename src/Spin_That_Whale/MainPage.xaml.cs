@@ -1,5 +1,5 @@
 using DrWPF.Windows.Controls;
-using JALVOTRATwitchLibChatBot;
+using static Spin_That_Whale.JALVOTRATwitchLibChatBot;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using System.Xml;
 using TwitchLib.Client.Events;
 using TwitchLib.Client.Models;
-using TwitchLib.Client.Enums;
 using System.Timers;
 using Microsoft.Extensions.Logging;
 
@@ -397,6 +396,7 @@ namespace Spin_That_Whale
             // Resets the per-spin counters; calling this during a spin restarts it from SpinUp.
             cSpinneer.cHoldTime = 0d;
             cSpinneer.cRandomTime = 0d;
+            cSpinneer.RandomTime = 0d;
             cSpinneer.CurrentPhase = phase.SpinUp;
             cSpinneer.speedMultiplier = 0d;
 

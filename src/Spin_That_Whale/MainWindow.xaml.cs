@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using JALVOTRATwitchLibChatBot;
+using static Spin_That_Whale.JALVOTRATwitchLibChatBot;
 
 namespace Spin_That_Whale
 {

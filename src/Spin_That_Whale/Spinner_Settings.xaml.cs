@@ -5,8 +5,6 @@ using TwitchLib.Client;
 using TwitchLib.Client.Events;
 using TwitchLib.Client.Models;
 using System.Windows.Threading;
-using Spin_That_Whale.Classes;
-using Trivia;
 using System.Windows.Forms;
 namespace Spin_That_Whale
 {

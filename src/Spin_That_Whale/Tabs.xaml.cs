@@ -4,8 +4,6 @@ using TwitchLib.Client;
 using TwitchLib.Client.Events;
 using TwitchLib.Client.Models;
 using System.Windows.Threading;
-using Spin_That_Whale.Classes;
-using Trivia;
 using System.Windows.Forms;
 namespace Spin_That_Whale
 {
@@ -15,7 +13,8 @@ namespace Spin_That_Whale
     public partial class Tabs : Page
     {
         /// <summary>
-        /// The page holds only an empty grid, and the constructor just loads that markup.
+        /// A tab for each page: MainPage, Trivia, Spinner_Settings and about, each in a Frame and
+        /// created with this page, so MainPage and Trivia set their Common_Class slots at start.
         /// </summary>
         public Tabs()
         {

@@ -47,8 +47,7 @@ namespace Spin_That_Whale
     private void EnableTriva(object sender, RoutedEventArgs e)
     {
       Trivia_Options.triviaenabled = true;
-      // The announced 45 seconds is fixed text and does not follow Trivia_Timer.
-      JALVOTRATwitchLibChatBot.Bot.Send_Chat("Whisper me now to answer you have 45 seconds!");
+      JALVOTRATwitchLibChatBot.Bot.Send_Chat($"Whisper me now to answer you have {Trivia_Options.Trivia_Timer} seconds!");
       TriviaCountdown_Textbox.Text = Trivia_Options.Trivia_Timer.ToString();
       // Starting a new round resets the count to Trivia_Timer without clearing earlier answers.
       TTM.Start();

@@ -1,0 +1,11 @@
+using System;
+
+namespace DrWPF.Windows.Controls
+{
+    /// <summary>
+    /// The arguments that BeginDragEventHandler names for a drag that is starting.
+    /// </summary>
+    public class BeginDragEventArgs : EventArgs
+    {
+    }
+}
