@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Media;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -141,12 +142,12 @@ namespace Spin_That_Whale
             else
             {
                 // The length comparison is the only found or not-found test; uppercasing keeps the
-                // length of ordinary text, so a change comes from Replace.
+                // length of ordinary text, so a change comes from the removal.
                 int Count = LoadBoxText.Text.Length;
                 // Both sides are uppercase, so matching ignores case, but the whole box is left
-                // uppercased. value ends with a line break, so only entries followed by one can
-                // match, and every occurrence is removed.
-                LoadBoxText.Text = LoadBoxText.Text.ToUpper().Replace(value ?? "", "");
+                // uppercased. value ends with a line break and must start a line, so only whole
+                // entries followed by one can match, and every occurrence is removed.
+                LoadBoxText.Text = Regex.Replace(LoadBoxText.Text.ToUpper(), "(?m)^" + Regex.Escape(value ?? ""), "");
                 if (LoadBoxText.Text.Length != Count)
                 {
                     Bot.Send_Chat(value + " Removed!");
@@ -181,18 +182,16 @@ namespace Spin_That_Whale
             }
             else
             {
-                // StringSplitOptions.None keeps the empty entry after the final line break; the
-                // Substring below counts on it.
-                string[] str = LoadBoxText.Text.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+                // Blank lines are skipped, as LoadSpinner skips them.
+                string[] str = LoadBoxText.Text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
                 string combined = "";
                 foreach (string s in str)
                 {
                     combined += " " + s + " | ";
                 }
-                // Drops the leading space and the last six characters, the final separator plus
-                // the empty entry: "A\r\nB\r\n" gives "A |  B ". Expects the box to end with a
-                // line break, as AppendGame leaves it.
-                combined = combined.Substring(1, combined.Length - 7);
+                // Drops the leading space and the final "| ": "A\r\nB\r\n" gives "A |  B ". An
+                // empty box gives an empty list.
+                if (combined != "") combined = combined.Substring(1, combined.Length - 3);
 
                 Bot.Send_Chat("Game List: " + combined);
             }
@@ -273,8 +272,8 @@ namespace Spin_That_Whale
                 case phase.Reset:
                     //Stop the spin
                     DSPT.Stop();
-                    //Send the outcome
-                    Bot.Send_Chat(string.Format("Wally Picks: {0}!", ((ListBoxItem)SpinnerListbox.SelectedItem).Content));
+                    //Send the outcome; nothing is selected when the list was empty or cleared mid-spin
+                    if (SpinnerListbox.SelectedItem != null) Bot.Send_Chat(string.Format("Wally Picks: {0}!", ((ListBoxItem)SpinnerListbox.SelectedItem).Content));
                     break;
             }
         }

@@ -34,11 +34,19 @@ namespace Spin_That_Whale
         }
 
         /// <summary>
-        /// Each value is parsed and stored one at a time. Empty or non-numeric text throws and
-        /// stops the save, and fields assigned before it keep their new values.
+        /// Every value is checked first, with the same current-culture parsing as the conversions
+        /// below, so empty or non-numeric text, or a minimum above the maximum, saves nothing.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            if (!int.TryParse(MaxSpeed_Textbox.Text, out _) || !int.TryParse(HoldTime_Textbox.Text, out _)
+                || !int.TryParse(Minimum_Random_Textbox.Text, out int minimum) || !int.TryParse(Maximum_Random_Textbox.Text, out int maximum) || minimum > maximum
+                || !double.TryParse(FontSize_Textbox.Text, out _) || !double.TryParse(Height_Textbox.Text, out _)
+                || !double.TryParse(SpinSpeedMultiplier_Textbox.Text, out _) || !double.TryParse(TriviaTimer_Textbox.Text, out _))
+            {
+                System.Windows.MessageBox.Show("Every setting must be a number, and the random minimum no more than the random maximum. Nothing was saved.");
+                return;
+            }
             MainPage.Spinner_Settings.MaxSpeed = Convert.ToInt32(MaxSpeed_Textbox.Text);
             MainPage.Spinner_Settings.HoldTime = Convert.ToInt32(HoldTime_Textbox.Text);
             MainPage.Spinner_Settings.Minimum_Random = Convert.ToInt32(Minimum_Random_Textbox.Text);
