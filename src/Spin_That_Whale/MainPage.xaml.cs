@@ -74,7 +74,7 @@ namespace Spin_That_Whale
         /// </summary>
         DispatcherTimer DSPT = new DispatcherTimer();
         /// <summary>
-        /// Per-spin state kept as a struct in a field; change it only through cSpinneer, since a
+        /// Per-spin state kept as a struct in a field; change it only through cSpinner, since a
         /// copy would not feed back into the spin.
         /// </summary>
         struct Spinner
@@ -88,7 +88,7 @@ namespace Spin_That_Whale
         }
 
 
-        Spinner cSpinneer = new Spinner();
+        Spinner cSpinner = new Spinner();
         /// <summary>
         /// So our timer can update the text
         /// </summary>
@@ -209,65 +209,65 @@ namespace Spin_That_Whale
             // Runs before the phase logic on every tick, including the Reset tick, so the
             // announced winner is the item last found at the centre.
             Select_MiddleNode();
-            switch (cSpinneer.CurrentPhase)
+            switch (cSpinner.CurrentPhase)
             {
                 case phase.SpinUp:
                     //Slowly work us up to the max speed as defined by MaxSpeed
-                    cSpinneer.speedMultiplier = cSpinneer.speedMultiplier + 0.1;
+                    cSpinner.speedMultiplier = cSpinner.speedMultiplier + 0.1;
                     // Adding 0.1 from 0 takes about 20 ticks to reach MaxSpeed 2.
-                    if (cSpinneer.speedMultiplier >= Convert.ToDouble(Spinner_Settings.MaxSpeed))
+                    if (cSpinner.speedMultiplier >= Convert.ToDouble(Spinner_Settings.MaxSpeed))
                     {
-                        cSpinneer.CurrentPhase = phase.Hold;
+                        cSpinner.CurrentPhase = phase.Hold;
                     }
                     //This makes the spin go faster and base it maximum speed
-                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinneer.speedMultiplier);
+                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinner.speedMultiplier);
                     break;
                 case phase.Hold:
                     //Ride at our maximum speed for a bit
-                    cSpinneer.cHoldTime = cSpinneer.cHoldTime + 1;
-                    if (cSpinneer.cHoldTime >= Convert.ToDouble(Spinner_Settings.HoldTime))
+                    cSpinner.cHoldTime = cSpinner.cHoldTime + 1;
+                    if (cSpinner.cHoldTime >= Convert.ToDouble(Spinner_Settings.HoldTime))
                     {
-                        cSpinneer.CurrentPhase = phase.RandomHold;
+                        cSpinner.CurrentPhase = phase.RandomHold;
                     }
-                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinneer.speedMultiplier);
+                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinner.speedMultiplier);
                     break;
                 case phase.RandomHold:
                     //Generate a new RandomTime, this will loop until we're done.
-                    if (cSpinneer.RandomTime == 0)
+                    if (cSpinner.RandomTime == 0)
                     {
                         Random random = new Random();
-                        cSpinneer.RandomTime =
+                        cSpinner.RandomTime =
                             random.Next(
                                 Convert.ToInt32(Spinner_Settings.Minimum_Random),
                                 Convert.ToInt32(Spinner_Settings.Maximum_Random)
                                 );
                     }
-                    cSpinneer.cRandomTime = cSpinneer.cRandomTime + 1;
-                    if (cSpinneer.cRandomTime >= cSpinneer.RandomTime)
+                    cSpinner.cRandomTime = cSpinner.cRandomTime + 1;
+                    if (cSpinner.cRandomTime >= cSpinner.RandomTime)
                     {
-                        cSpinneer.CurrentPhase = phase.SpinDown;
+                        cSpinner.CurrentPhase = phase.SpinDown;
                     }
-                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinneer.speedMultiplier);
+                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinner.speedMultiplier);
                     break;
                 case phase.SpinDown:
                     //Spin Down in a predetermined way.
-                    cSpinneer.speedMultiplier = cSpinneer.speedMultiplier - 0.1;
+                    cSpinner.speedMultiplier = cSpinner.speedMultiplier - 0.1;
                     // With MaxSpeed 2 the multiplier is already under 3, so this phase lasts one
                     // tick and the slowdown happens in SpinDownEx.
-                    if (cSpinneer.speedMultiplier <= 3)
+                    if (cSpinner.speedMultiplier <= 3)
                     {
-                        cSpinneer.CurrentPhase = phase.SpinDownEx;
+                        cSpinner.CurrentPhase = phase.SpinDownEx;
                     }
-                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinneer.speedMultiplier);
+                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinner.speedMultiplier);
                     break;
                 case phase.SpinDownEx:
                     //Spin Down in a predetermined way.
-                    cSpinneer.speedMultiplier = cSpinneer.speedMultiplier - 0.005;
-                    if (cSpinneer.speedMultiplier <= 0)
+                    cSpinner.speedMultiplier = cSpinner.speedMultiplier - 0.005;
+                    if (cSpinner.speedMultiplier <= 0)
                     {
-                        cSpinneer.CurrentPhase = phase.Reset;
+                        cSpinner.CurrentPhase = phase.Reset;
                     }
-                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinneer.speedMultiplier);
+                    SpinnerListbox.Offset -= (Spinner_Settings.SpinSpeedMultiplier * cSpinner.speedMultiplier);
                     break;
                 case phase.Reset:
                     //Stop the spin
@@ -393,11 +393,11 @@ namespace Spin_That_Whale
         public void RunSpin()
         {
             // Resets the per-spin counters; calling this during a spin restarts it from SpinUp.
-            cSpinneer.cHoldTime = 0d;
-            cSpinneer.cRandomTime = 0d;
-            cSpinneer.RandomTime = 0d;
-            cSpinneer.CurrentPhase = phase.SpinUp;
-            cSpinneer.speedMultiplier = 0d;
+            cSpinner.cHoldTime = 0d;
+            cSpinner.cRandomTime = 0d;
+            cSpinner.RandomTime = 0d;
+            cSpinner.CurrentPhase = phase.SpinUp;
+            cSpinner.speedMultiplier = 0d;
 
             DSPT.Start();
         }
