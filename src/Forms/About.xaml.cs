@@ -13,7 +13,7 @@ namespace Forms
     public about()
     {
       InitializeComponent();
-      VersionTag.Text = "Version: " + Version_Number(true); ;
+      VersionTag.Text = "Version: " + Version_Number(true);
     }
     private void OpenWebPage(object sender, MouseButtonEventArgs e)
     {

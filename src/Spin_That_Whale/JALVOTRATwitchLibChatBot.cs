@@ -55,7 +55,7 @@ namespace Spin_That_Whale
         {
           TwitchInfo.Client.SendMessage(TwitchInfo.ChannelName, txt);
         }
-        catch (Exception e)
+        catch (Exception)
         {
 
         }

@@ -215,7 +215,7 @@ namespace Spin_That_Whale
                     //Slowly work us up to the max speed as defined by MaxSpeed
                     cSpinner.speedMultiplier = cSpinner.speedMultiplier + 0.1;
                     // Adding 0.1 from 0 takes about 20 ticks to reach MaxSpeed 2.
-                    if (cSpinner.speedMultiplier >= Convert.ToDouble(Spinner_Settings.MaxSpeed))
+                    if (cSpinner.speedMultiplier >= Spinner_Settings.MaxSpeed)
                     {
                         cSpinner.CurrentPhase = phase.Hold;
                     }
@@ -225,7 +225,7 @@ namespace Spin_That_Whale
                 case phase.Hold:
                     //Ride at our maximum speed for a bit
                     cSpinner.cHoldTime = cSpinner.cHoldTime + 1;
-                    if (cSpinner.cHoldTime >= Convert.ToDouble(Spinner_Settings.HoldTime))
+                    if (cSpinner.cHoldTime >= Spinner_Settings.HoldTime)
                     {
                         cSpinner.CurrentPhase = phase.RandomHold;
                     }
@@ -238,8 +238,8 @@ namespace Spin_That_Whale
                         Random random = new Random();
                         cSpinner.RandomTime =
                             random.Next(
-                                Convert.ToInt32(Spinner_Settings.Minimum_Random),
-                                Convert.ToInt32(Spinner_Settings.Maximum_Random)
+                                Spinner_Settings.Minimum_Random,
+                                Spinner_Settings.Maximum_Random
                                 );
                     }
                     cSpinner.cRandomTime = cSpinner.cRandomTime + 1;
@@ -362,7 +362,7 @@ namespace Spin_That_Whale
             dlg.Filter = "Bot Settings File|*.BSF";
             dlg.DefaultExt = ".BSF";
 
-            Nullable<bool> result = dlg.ShowDialog();
+            dlg.ShowDialog();
             // A cancelled dialog leaves FileName empty, and the caller reads an empty return as
             // cancel.
             if (dlg.FileName != "")
@@ -407,8 +407,7 @@ namespace Spin_That_Whale
         /// </summary>
         private void Play_Sound()
         {
-            Stream ST = Spin_That_Whale.Properties.Resources.blip;
-            SoundPlayer Player = new SoundPlayer(ST);
+            SoundPlayer Player = new SoundPlayer(Spin_That_Whale.Properties.Resources.blip);
             // Play returns at once, so the tick is not held up by the sound.
             Player.Play();
         }
@@ -457,7 +456,7 @@ namespace Spin_That_Whale
 
 
                 //Start the Bot
-                Bot Bot = new Bot();
+                new Bot();
                 // Handlers go on TwitchInfo.Client as it stands after new Bot(), so these lines
                 // must follow it.
                 TwitchInfo.Client.OnLog += Client_OnLog;
